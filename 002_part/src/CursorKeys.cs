@@ -1,0 +1,42 @@
+using UnityEngine;
+
+public class CursorKeys : MonoBehaviour {
+	public Texture up;
+	public Texture right;
+	public Texture left;
+	public Texture down;
+	public float xaxis;
+	public float yaxis;
+	/// <summary>
+	/// Layout unit is one fifteenth of screen height, using integer division.
+	/// </summary>
+	float egyseg = Screen.height / 15;
+	// Use this for initialization
+	void Start () {
+	
+	}
+	
+	// Update is called once per frame
+	void Update () {
+		if(Input.touchCount > 0){
+			// Touch y is measured from the bottom, but GUI rects from the top, so this hit box
+			// does not line up with the drawn up arrow.
+			if(Input.GetTouch(0).position.x > Screen.width-egyseg*5.5f){
+				if(Input.GetTouch(0).position.x < Screen.width-egyseg*3.5f){
+					if(Input.GetTouch(0).position.y > Screen.height-egyseg*5){
+						if(Input.GetTouch(0).position.y < Screen.height-egyseg*3){
+							Debug.Log("UP");
+						}
+					}
+				}
+			}
+		}
+	}
+	void OnGUI(){
+		GUI.DrawTexture (new Rect(Screen.width-egyseg*4.5f, Screen.height-egyseg*5, egyseg*2, egyseg*2), up);
+		GUI.DrawTexture (new Rect(Screen.width-egyseg*6, Screen.height-egyseg*3.5f, egyseg*2, egyseg*2), left);
+		GUI.DrawTexture (new Rect(Screen.width-egyseg*3, Screen.height-egyseg*3.5f, egyseg*2, egyseg*2), right);
+		GUI.DrawTexture (new Rect(Screen.width-egyseg*4.5f, Screen.height-egyseg*2, egyseg*2, egyseg*2), down);
+	
+	}
+}
