@@ -140,6 +140,7 @@ public class ASuse : MonoBehaviour {
 
 		bool exists = Flash.ActionScript.Expression<bool>("ExternalInterface.available");
 		if(exists){
+			Flash.ActionScript.Statement("ExternalInterface.call('ON_LOADED', '" + arg + "')");
 		}
 		else{
 			Debug.Log("ExternalInterface not available");
@@ -151,6 +152,7 @@ public class ASuse : MonoBehaviour {
 
 		bool exists = Flash.ActionScript.Expression<bool>("ExternalInterface.available");
 		if(exists){
+			Flash.ActionScript.Statement("ExternalInterface.call('ON_INITED', '" + arg + "')");
 		}
 		else{
 			Debug.Log("ExternalInterface not available");
@@ -162,6 +164,7 @@ public class ASuse : MonoBehaviour {
 
 		bool exists = Flash.ActionScript.Expression<bool>("ExternalInterface.available");
 		if(exists){
+			Flash.ActionScript.Statement("ExternalInterface.call('ON_CONNECTED', '" + arg + "')");
 		}
 		else{
 			Debug.Log("ExternalInterface not available");
@@ -172,6 +175,7 @@ public class ASuse : MonoBehaviour {
 
 		bool exists = Flash.ActionScript.Expression<bool>("ExternalInterface.available");
 		if(exists){
+			Flash.ActionScript.Statement("ExternalInterface.call('ON_DISCONNECTED', '" + arg + "')");
 		}
 		else{
 			Debug.Log("ExternalInterface not available");
@@ -182,6 +186,7 @@ public class ASuse : MonoBehaviour {
 
 		bool exists = Flash.ActionScript.Expression<bool>("ExternalInterface.available");
 		if(exists){
+			Flash.ActionScript.Statement("ExternalInterface.call('ON_RECONNECTED', '" + arg + "')");
 		}
 		else{
 			Debug.Log("ExternalInterface not available");
@@ -193,6 +198,7 @@ public class ASuse : MonoBehaviour {
 		arg = "{\"opponentBounty\":\""+arg+"\"}";
 		bool exists = Flash.ActionScript.Expression<bool>("ExternalInterface.available");
 		if(exists){
+			Flash.ActionScript.Statement("ExternalInterface.call('ON_BOUNTY', '" + arg + "')");
 		}
 		else{
 			Debug.Log("ExternalInterface not available");
@@ -203,6 +209,7 @@ public class ASuse : MonoBehaviour {
 
 		bool exists = Flash.ActionScript.Expression<bool>("ExternalInterface.available");
 		if(exists){
+			Flash.ActionScript.Statement("ExternalInterface.call('ON_READY', '" + arg + "')");
 		}
 		else{
 			Debug.Log("ExternalInterface not available");
@@ -212,6 +219,7 @@ public class ASuse : MonoBehaviour {
 
 		bool exists = Flash.ActionScript.Expression<bool>("ExternalInterface.available");
 		if(exists){
+			Flash.ActionScript.Statement("ExternalInterface.call('ON_GAME_START', '" + arg + "')");
 		}
 		else{
 			Debug.Log("ExternalInterface not available");
@@ -222,6 +230,7 @@ public class ASuse : MonoBehaviour {
 
 		bool exists = Flash.ActionScript.Expression<bool>("ExternalInterface.available");
 		if(exists){
+			Flash.ActionScript.Statement("ExternalInterface.call('ON_GAME_END', '" + arg + "')");
 		}
 		else{
 			Debug.Log("ExternalInterface not available");
@@ -232,6 +241,7 @@ public class ASuse : MonoBehaviour {
 
 		bool exists = Flash.ActionScript.Expression<bool>("ExternalInterface.available");
 		if(exists){
+			Flash.ActionScript.Statement("ExternalInterface.call('ON_RESULT', '" + arg + "')");
 		}
 		else{
 			Debug.Log("ExternalInterface not available");

@@ -19,12 +19,11 @@ public class CursorKeys : MonoBehaviour {
 	// Update is called once per frame
 	void Update () {
 		if(Input.touchCount > 0){
-			// Touch y is measured from the bottom, but GUI rects from the top, so this hit box
-			// does not line up with the drawn up arrow.
-			if(Input.GetTouch(0).position.x > Screen.width-egyseg*5.5f){
-				if(Input.GetTouch(0).position.x < Screen.width-egyseg*3.5f){
-					if(Input.GetTouch(0).position.y > Screen.height-egyseg*5){
-						if(Input.GetTouch(0).position.y < Screen.height-egyseg*3){
+			// The drawn up arrow's rect: touch y is measured from the bottom, GUI rects from the top.
+			if(Input.GetTouch(0).position.x > Screen.width-egyseg*4.5f){
+				if(Input.GetTouch(0).position.x < Screen.width-egyseg*2.5f){
+					if(Input.GetTouch(0).position.y > egyseg*3){
+						if(Input.GetTouch(0).position.y < egyseg*5){
 							Debug.Log("UP");
 						}
 					}

@@ -61,9 +61,8 @@ public class GUI_handle : MonoBehaviour {
 		waiting.active = false;
 		ready.enabled = false;
 		counter.enabled = false;
-		// Despite the name, the game-over texture ends hidden.
-		gameover.enabled = false;
-		gameover.active = false;
+		gameover.enabled = true;
+		gameover.active = true;
 	}
 	public void showWon(){
 		// Guard keeps the win sound from restarting on every status poll.

@@ -114,6 +114,7 @@ public class GameDataScript : MonoBehaviour {
 	
 	public void StartGame() {
 		Debug.Log("PRESSED!");
+		startTimer();
 		running = true;
 		Time.timeScale = 1;
 		((Controller)GameObject.Find("player").GetComponent("Controller")).isControllable = true;

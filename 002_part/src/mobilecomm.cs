@@ -111,7 +111,7 @@ public class mobilecomm : MonoBehaviour {
 			// One tick per frame: about 200 frames, roughly 3 s at 60 fps, before the restart or
 			// exit.
 			if(quitcounter>200) {
-				if(ispff) {
+				if(gameData.ispff) {
 					//restart scene
 					Destroy(GameObject.Find("StaticElements"));
 					Application.LoadLevel("pm1");
@@ -275,7 +275,7 @@ public class mobilecomm : MonoBehaviour {
 	public void sendReport(int score, int time)
 	{
 		// Demo mode reports nothing.
-		if(!ispff){
+		if(!gameData.ispff){
 			take5.sendReport(score, time);
 			dump2.text = score + " " +time;
 		}
@@ -284,7 +284,7 @@ public class mobilecomm : MonoBehaviour {
 	/* This method will be invoked when the player lost a round */
 	public void gameOver(int score, int time)
 	{
-		if(!ispff){
+		if(!gameData.ispff){
 			take5.GameOver(score, time);
 		} else {
 			// With no server result in demo mode, the restart countdown starts straight away.
