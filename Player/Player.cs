@@ -47,7 +47,7 @@ public class Player {
 			case "screen":
 				foreach (string shown in Engine.Shown()) Console.WriteLine(shown);
 				Console.WriteLine("level " + Engine.Level);
-				foreach (GameObject o in Engine.Objects().Where(o => o.active && (o.name == "player" || o.tag == "mumus")))
+				foreach (GameObject o in GameObject.FindGameObjectsWithTag("mumus").Prepend(GameObject.Find("player")).Where(o => o))
 					Console.WriteLine(o.name + " at " + o.transform.position);
 				break;
 			default:
