@@ -3,6 +3,7 @@ using System.Diagnostics;
 using System.IO;
 using System.Net;
 using System.Net.Sockets;
+using System.Text;
 using System.Threading;
 using UnityEngine;
 using Xunit;
@@ -58,6 +59,16 @@ public class GameTests {
 
 	[Fact]
 	public void GameCenterButtonOpensThePageTheServerNamesThenExits () {
+		string output = GameCenter(File.ReadAllBytes(Path.Combine(AppContext.BaseDirectory, "response.http")), 100000);
+		int opened = output.IndexOf("Application.OpenURL http://127.0.0.1:8000/gamecenter");
+		Assert.True(opened > 0 && output.IndexOf("activity: exit") > opened, output);
+		output = GameCenter(Encoding.ASCII.GetBytes("HTTP/1.1 200 OK\r\nContent-Length: 19\r\nConnection: close\r\n\r\nService unavailable"), 300);
+		Assert.DoesNotContain("Application.OpenURL", output);
+		Assert.DoesNotContain("activity: exit", output);
+	}
+
+	// The player, as a process whose http_proxy is a listener that answers the page request with the response.
+	static string GameCenter (byte[] response, int frames) {
 		TcpListener proxy = new TcpListener(IPAddress.Loopback, 0);
 		proxy.Start();
 		string request = null;
@@ -66,7 +77,6 @@ public class GameTests {
 				StreamReader r = new StreamReader(c.GetStream());
 				request = r.ReadLine();
 				while (r.ReadLine() != "") {}
-				byte[] response = File.ReadAllBytes(Path.Combine(AppContext.BaseDirectory, "response.http"));
 				c.GetStream().Write(response, 0, response.Length);
 			}
 		});
@@ -74,15 +84,14 @@ public class GameTests {
 		ProcessStartInfo start = new ProcessStartInfo("dotnet", typeof(Player).Assembly.Location) { RedirectStandardInput = true, RedirectStandardOutput = true };
 		start.Environment["http_proxy"] = "http://127.0.0.1:" + ((IPEndPoint)proxy.LocalEndpoint).Port;
 		using (Process p = Process.Start(start)) {
-			p.StandardInput.Write("run 3\ntouch 640 450\nrun 1\nlift\nrun 100000\n");
+			p.StandardInput.Write("run 3\ntouch 640 450\nrun 1\nlift\nrun " + frames + "\n");
 			p.StandardInput.Close();
 			string output = p.StandardOutput.ReadToEnd();
 			Assert.True(p.WaitForExit(30000));
+			proxy.Stop();
 			Assert.StartsWith("GET http://gamecenter.example/gamecenter_android.php", request);
-			int opened = output.IndexOf("Application.OpenURL http://127.0.0.1:8000/gamecenter");
-			Assert.True(opened > 0 && output.IndexOf("activity: exit") > opened, output);
+			return output;
 		}
-		proxy.Stop();
 	}
 
 	[Fact]
@@ -98,7 +107,7 @@ public class GameTests {
 			g.Say("4|", () => !s.waiting.active);
 			Assert.Equal("seed|1", g.fromClient.ReadLine());
 			g.Say("8|130", () => Engine.Level == "Scene2");
-			Assert.True(g.Data.running);
+			Assert.True(g.Data.running && GameObject.Find("Main Camera").audio.isPlaying);
 			g.Say("15|42", () => g.Data.oppPoint == "42");
 			Assert.Contains("label 42", g.Screen());
 			g.Say("17|sitting out", () => g.Find<theGui>("GUI").isNotification);
@@ -169,7 +178,10 @@ public class GameTests {
 			Assert.True(g.Until(() => g.Data.point == 52) > 0);
 			Assert.False(g.Data.attack);
 			Assert.All(g.Enemies, e => Assert.False(e.brave));
+			Vector3 home = GameObject.Find("mumushome").transform.position;
+			float away = Vector3.Distance(home, g.Enemies[0].transform.position);
 			int heart = g.Until(() => g.Data.lives == 4);
+			Assert.True(Vector3.Distance(home, g.Enemies[0].transform.position) < away - 1);
 			g.Do("lift");
 			AudioSource warning = GameObject.Find("SFX2").audio;
 			int warned = heart + g.Until(() => warning.isPlaying);

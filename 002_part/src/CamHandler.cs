@@ -34,6 +34,6 @@ public class CamHandler : MonoBehaviour {
 		camPos.y = height;
 		camPos.z = player.position.z-distance;
 		// Moves 10% of the remaining gap per frame, so the lag depends on frame rate.
-		transform.position = Vector3.Slerp(transform.position, camPos, .1f);
+		transform.position = Vector3.Lerp(transform.position, camPos, .1f);
 	}
 }

@@ -137,9 +137,8 @@ public class Controller : MonoBehaviour {
 	}	
 
 	void checkPoints (){
-		// Raycast's second argument is a direction, so this casts along the player's position
-		// vector minus 2 on y, not straight down.
-		if (Physics.Raycast(transform.position, new Vector3(transform.position.x,transform.position.y-2f,transform.position.z), out hitInfo)){
+		// Casts straight down from the player.
+		if (Physics.Raycast(transform.position, new Vector3(0,-2f,0), out hitInfo)){
 			Debug.DrawLine(transform.position, new Vector3(transform.position.x,transform.position.y-5f,transform.position.z));
 			Debug.Log(hitInfo.collider.name);
 			if(hitInfo.collider.name.Equals("point")){

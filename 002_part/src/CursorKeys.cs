@@ -10,7 +10,7 @@ public class CursorKeys : MonoBehaviour {
 	/// <summary>
 	/// Layout unit is one fifteenth of screen height, using integer division.
 	/// </summary>
-	float egyseg = Screen.height / 15;
+	float egyseg;
 	// Use this for initialization
 	void Start () {
 	
@@ -18,6 +18,7 @@ public class CursorKeys : MonoBehaviour {
 	
 	// Update is called once per frame
 	void Update () {
+		egyseg = Screen.height / 15;
 		if(Input.touchCount > 0){
 			// The drawn up arrow's rect: touch y is measured from the bottom, GUI rects from the top.
 			if(Input.GetTouch(0).position.x > Screen.width-egyseg*4.5f){

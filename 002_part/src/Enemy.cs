@@ -78,7 +78,7 @@ public class Enemy : MonoBehaviour {
 		}
 	}
 	public void runAway () {
-		agent.speed = 0;
+		agent.speed = 4.5f;
 		brave = false;
 	}
 	public void bitMe () {

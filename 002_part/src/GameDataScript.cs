@@ -36,6 +36,7 @@ public class GameDataScript : MonoBehaviour {
 	//at the beginning the monster stand 5 sec the it runs at you
 	public float since = 0;
 	public bool finished = false;
+	private bool startOnLoad = false;
 
 	void  Awake () {
 		// Kept across Application.LoadLevel so score and lives carry into the level scene.
@@ -109,7 +110,16 @@ public class GameDataScript : MonoBehaviour {
 				 break;
 		}
 		Application.LoadLevel(level_to_load);
-		StartGame();
+		// The load completes at the end of the frame, so the new scene's player and monsters are
+		// started once it is done.
+		startOnLoad = true;
+	}
+	
+	void OnLevelWasLoaded(int level) {
+		if(startOnLoad) {
+			startOnLoad = false;
+			StartGame();
+		}
 	}
 	
 	public void StartGame() {

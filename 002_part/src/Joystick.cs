@@ -16,7 +16,7 @@ public class Joystick : MonoBehaviour {
 	/// <summary>
 	/// Integer division: a 1080 px tall screen gives 72, so the knob moves at most 144 px each way.
 	/// </summary>
-	private float egyseg = Screen.height/15;
+	private float egyseg;
 	// Use this for initialization
 	void Start () {
 	
@@ -24,6 +24,7 @@ public class Joystick : MonoBehaviour {
 	
 	// Update is called once per frame
 	void Update () {
+		egyseg = Screen.height/15;
 		if(Input.touchCount > 0) {
 			if(Input.GetTouch(0).phase == TouchPhase.Moved) {
 				move = move + Input.GetTouch(0).deltaPosition;

@@ -250,8 +250,10 @@ public class mobilecomm : MonoBehaviour {
 	private IEnumerator WaitForRequest(WWW www) {
 		yield return www;
 		if (www.error == null){
-			// quiting stops the page opening twice. The URL opened is the response body.
-			if(!quiting) {
+			System.Uri page;
+			// quiting stops the page opening twice. The URL opened is the response body, when it is
+			// an http or https address.
+			if(!quiting && System.Uri.TryCreate(www.text, System.UriKind.Absolute, out page) && (page.Scheme == System.Uri.UriSchemeHttp || page.Scheme == System.Uri.UriSchemeHttps)) {
 				Application.OpenURL(www.text);
 				quiting = true;
 			}

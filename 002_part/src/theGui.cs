@@ -24,7 +24,7 @@ public class theGui : MonoBehaviour {
 	/// <summary>
 	/// Same unit as Joystick: screen height / 15, by integer division.
 	/// </summary>
-	private float egyseg = Screen.height/15;
+	private float egyseg;
 	
 	private Color buttonsColor = new Color(1, 1, 1, 1);
 	
@@ -42,11 +42,12 @@ public class theGui : MonoBehaviour {
 	/// <summary>
 	/// Starts at the right edge so the attack line eases in from there.
 	/// </summary>
-	private float linePos = Screen.width;
+	private float linePos;
 	private GameDataScript gameData;
 	
 	void Awake () {
 		DontDestroyOnLoad(transform.gameObject);
+		linePos = Screen.width;
 	}
 	// Use this for initialization
 	void Start () {
@@ -57,6 +58,7 @@ public class theGui : MonoBehaviour {
 	
 	// Update is called once per frame
 	void Update () {
+		egyseg = Screen.height/15;
 		// With fader 0.03, alpha climbs past 1 in 34 frames, reverses, and falls back in about 34
 		// frames. It then stays at 0 until coming or safe sets a positive fader again.
 		alpha = alpha + fader;

@@ -38,6 +38,8 @@ namespace UnityEngine {
 			return Slerp(a.normalized, b.normalized, angle > maxRadians ? maxRadians / angle : 1).normalized * length;
 		}
 
+		public static Vector3 Lerp (Vector3 a, Vector3 b, float t) { return a + (b - a) * Mathf.Clamp(t, 0, 1); }
+
 		// Turns the direction and blends the length, t clamped to 0..1.
 		public static Vector3 Slerp (Vector3 a, Vector3 b, float t) {
 			t = Mathf.Clamp(t, 0, 1);
