@@ -62,7 +62,7 @@ public class GameTests {
 		string output = GameCenter(File.ReadAllBytes(Path.Combine(AppContext.BaseDirectory, "response.http")), 100000);
 		int opened = output.IndexOf("Application.OpenURL http://127.0.0.1:8000/gamecenter");
 		Assert.True(opened > 0 && output.IndexOf("activity: exit") > opened, output);
-		output = GameCenter(Encoding.ASCII.GetBytes("HTTP/1.1 200 OK\r\nContent-Length: 19\r\nConnection: close\r\n\r\nService unavailable"), 300);
+		output = GameCenter(Encoding.ASCII.GetBytes("HTTP/1.1 200 OK\r\nContent-Length: 19\r\nConnection: close\r\n\r\nService unavailable"), 20000);
 		Assert.DoesNotContain("Application.OpenURL", output);
 		Assert.DoesNotContain("activity: exit", output);
 	}
