@@ -41,7 +41,7 @@ public class Enemy : MonoBehaviour {
 	void Start () {
 		initPos = transform.position;
 		controll = (GameDataScript) GameObject.Find("!GameData").GetComponent(typeof(GameDataScript));
-		target = (GameObject) GameObject.Find("player");
+		target = GameObject.Find("player");
 	}
 	void MyUpdate () {
 		// Standing on the home marker restores normal chasing at speed 4.5.

@@ -5,7 +5,6 @@ public class Pillscript : MonoBehaviour {
 	public GameDataScript controll;
 	private RaycastHit hitInfo;
 	private GameObject player;
-	public Pillscript() {}
 	// Use this for initialization
 	void Start () {
 		controll = (GameDataScript)GameObject.Find("!GameData").GetComponent("GameDataScript");

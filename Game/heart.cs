@@ -5,7 +5,6 @@ public class heart : MonoBehaviour {
 	private RaycastHit hitInfo;
 	private float deg = 1;
 	private float mainScale = 0.2f;
-	public heart() {}
 	// Use this for initialization
 	void Start () {
 		controll = (GameDataScript)GameObject.Find("!GameData").GetComponent("GameDataScript");

@@ -3,7 +3,6 @@ using UnityEngine;
 public class initGamePlay : MonoBehaviour {
 	public Texture splash;
 	
-	public initGamePlay() {}
 	// Use this for initialization
 	void Start () {
 		// Loads pm1 straight away. The splash covers the screen until the load completes.

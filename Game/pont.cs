@@ -5,7 +5,6 @@ public class pont : MonoBehaviour {
 	private RaycastHit hitInfo;
 	private GameObject player;
 	// Use this for initialization
-	public pont () {}
 	void Start () {
 		controll = (GameDataScript)GameObject.Find("!GameData").GetComponent("GameDataScript");
 		player = GameObject.Find("player");
