@@ -86,8 +86,8 @@ public class mobilecomm : MonoBehaviour {
 		AndroidJavaClass jc = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
 		AndroidJavaObject jo = jc.GetStatic<AndroidJavaObject>("currentActivity");
 		// Android activity call. True hides gc; false shows both gc and demo.
-		bool isWindows = jo.Call<bool>("gameCenterInstalled");
-		if(isWindows) {
+		bool gameCenterInstalled = jo.Call<bool>("gameCenterInstalled");
+		if(gameCenterInstalled) {
 			gc.active = false;
 		} else {
 			gc.active = true;
