@@ -53,7 +53,6 @@ public class ASuse : MonoBehaviour {
 		string wid = "16";
 
 		gameData = (GameDataScript) GameObject.Find("!GameData").GetComponent(typeof(GameDataScript));
-		gui_handle = (GUI_handle) GameObject.Find("Take5GUI").GetComponent(typeof(GUI_handle));
 
 		// The lifecycle hooks run back to back with empty arguments because setup happens in one
 		// frame here.

@@ -173,12 +173,6 @@ public class Controller : MonoBehaviour {
 		// frame until this line runs.
 		collisionFlags = controller.Move(movement);
 
-		if (!IsGrounded()){
-			Vector3 xzMove = movement;
-			xzMove.y = 0;
-			if (xzMove.sqrMagnitude > 0.001f)
-			{}
-		}
 		if (IsGrounded())
 		{
 			lastGroundedTime = Time.time;

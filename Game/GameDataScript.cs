@@ -86,13 +86,11 @@ public class GameDataScript : MonoBehaviour {
 	}
 	
 	public void loadLevel(string level) {
-		int levp = 0;
-		float ff = float.Parse(level);
 		// Example: "130" gives 130/64 = 2.03, which rounds to 2 and loads Scene2. 224 and up round
 		// to 4 or more and fall back to Scene0. float.Parse throws on a non-numeric seed.
-		levp = ((int)Mathf.Round(ff/64));
+		int levelIndex = (int)Mathf.Round(float.Parse(level)/64);
 		string level_to_load;
-		switch(levp) {
+		switch(levelIndex) {
 			case 0:
 				 level_to_load = "Scene0";
 				 break;

@@ -17,7 +17,7 @@ public class heart : MonoBehaviour {
 		deg += 0.1f;
 		if (deg>360) deg = 1;
 		// X and Z scale swing within 0.2 ± 1/60, roughly 0.183 to 0.217.
-		gameObject.transform.localScale = new Vector3((mainScale+((Mathf.Sin(deg))/60)), 1, (mainScale+((Mathf.Sin(deg))/60)));
+		gameObject.transform.localScale = new Vector3(mainScale+Mathf.Sin(deg)/60, 1, mainScale+Mathf.Sin(deg)/60);
 		
 		// Unlike pont and Pillscript, there is no distance pre-check; the linecast runs every
 		// frame.

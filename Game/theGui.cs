@@ -199,13 +199,12 @@ public class theGui : MonoBehaviour {
 		GUI.Label(new Rect((Screen.width)/2+egyseg/2, egyseg*2.5f, egyseg*2, egyseg), ""+gameData.oppPoint, Style);
 		
 		
-		float testsc = Time.realtimeSinceStartup - gameData.since;
 		// since is 0 outside flee windows, so no line is drawn then.
 		if(gameData.since>0) {
 			// The target grows by Screen.width/7 per second and reaches full width at 7 s, when
 			// monsters turn back. Example: 1280 px wide at 3.5 s gives 640. linePos closes a tenth
 			// of the gap each frame.
-			float attackLine = testsc*(Screen.width/7f);
+			float attackLine = (Time.realtimeSinceStartup - gameData.since)*(Screen.width/7f);
 			linePos = linePos+((attackLine-linePos)/10);
 			GUI.DrawTexture(new Rect(linePos, egyseg*2.2f, Screen.width-linePos, 2.5f), redline);
 		}
