@@ -45,7 +45,7 @@ namespace UnityEngine {
 			t = Mathf.Clamp(t, 0, 1);
 			float angle = (float)Math.Acos(Mathf.Clamp(Dot(a.normalized, b.normalized), -1, 1));
 			float sin = (float)Math.Sin(angle);
-			if (sin < 1e-3f) return a + (b - a) * t;
+			if (sin < 1e-3f) return Lerp(a, b, t);
 			Vector3 dir = (a.normalized * (float)Math.Sin((1 - t) * angle) + b.normalized * (float)Math.Sin(t * angle)) / sin;
 			return dir * Mathf.Lerp(a.magnitude, b.magnitude, t);
 		}
